@@ -1,0 +1,254 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ConsoliDLL.NET;
+
+
+public class CharacterSelection : MonoBehaviour
+{
+
+    public GameObject[] Characters;
+    public GameObject[] specs;
+    public int[] prices;
+    public GameObject lockImage;
+    public GameObject buyButton;
+    public GameObject EnoughCash;
+    public Text totalEarning;
+    public Text price;
+    public int activeObjectIdx;
+    public static int CharacterNumber = 1;
+    public Vector3 cameraOffset;
+    public GameObject leftButton;
+    public GameObject RightButton;
+    public GameObject PlayBtn;
+    public GameObject loading;
+    private AsyncOperation async;
+    public Image FillBar;
+    public GameObject Reward;
+   
+    public GameObject UnlockAllDialogue;
+    public GameObject UnlockButton;
+    public GameObject videoNotAvailable;
+
+
+    // Update is called once per frame, here we lerping the camra and character selection state
+    void Update()
+    {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            if (Input.GetKey(KeyCode.Escape))
+            {
+                Application.LoadLevel(1);
+
+            }
+        }
+        if (async != null)
+        {
+            if (async.progress >= 0.9f)
+                FillBar.fillAmount = 1;
+            FillBar.fillAmount = async.progress;
+        }
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, Characters[activeObjectIdx].transform.position + -Camera.main.transform.forward * 15f + cameraOffset, Time.deltaTime * 5f);
+        Camera.main.transform.rotation = Characters[activeObjectIdx].transform.rotation;
+    }
+    void OnEnable()
+    {
+        Purchaser.onPurchasedComplete += BuyAllCharacterComplete;
+        ConsoliAds.onRewardedVideoAdCompletedEvent += rewardCoins;
+        setcars();
+    }
+
+    void OnDisable()
+    {
+        Purchaser.onPurchasedComplete -= BuyAllCharacterComplete;
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= rewardCoins;
+    }
+    void rewardCoins()
+    {
+        Preferences.Instance.Coins += 500;
+        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+        ConsoliAds.Instance.LoadRewarded(7);
+    }
+
+    public void ShowrewardedVideo()
+    {
+        if (ConsoliAds.Instance.IsRewardedVideoAvailable(7))
+        {
+            ConsoliAds.Instance.ShowRewardedVideo(7);
+        }
+        else
+        {
+            videoNotAvailable.SetActive(true);
+        }
+    }
+
+    void setcars()
+    {
+        int unlock = 0;
+        for (int i = 1; i <= Characters.Length; i++)
+        {
+            unlock = PlayerPrefs.GetInt("Character" + i, 0);
+            if (unlock == 0)
+                break;
+        }
+        if (unlock == 0 && GameManager.Instance.isDialogue == false)
+        {
+            UnlockAllDialogue.SetActive(true);
+            GameManager.Instance.isDialogue = true;
+        }
+        if (PlayerPrefs.GetInt("UnlockAllCharacter", 0) == 1)
+        {
+            UnlockButton.SetActive(false);
+            UnlockAllDialogue.SetActive(false);
+        }
+    }
+    // here i start with universal function SetLock
+    void Start()
+    {
+        CharacterNumber = 1;
+        SetLock();
+        FillBar.fillAmount = 0;
+        if (PlayerPrefs.GetInt("IsFirsttime", 0) == 1)
+        {
+            Preferences.Instance.Coins = 1000;
+            totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+            PlayerPrefs.SetInt("IsFirsttime", 2);
+        }
+        if (Preferences.Instance.RemoveAds == 0)
+        {
+            ConsoliAds.Instance.ShowInterstitial(3);
+        }
+		CustomAnalytics.logDesignEvent("CharacterSelection");
+    }
+
+    // This is for set the lock state if the character is locked or not and change button according to the lock state
+    void SetLock()
+    {
+
+        if (PlayerPrefs.GetInt("Character" + CharacterNumber) == 1)
+        {
+            lockImage.SetActive(false);
+            buyButton.SetActive(false);
+            PlayBtn.SetActive(true);
+            price.text = "Owned";
+        }
+        else if (PlayerPrefs.GetInt("Character" + CharacterNumber) == 0)
+        {
+            price.text = string.Empty + prices[CharacterNumber - 1].ToString() + "$";
+            lockImage.SetActive(true);
+            buyButton.SetActive(true);
+            PlayBtn.SetActive(false);
+        }
+
+        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+
+    }
+
+    // store and set specs and active gun
+    void SetSpecsAndGUn()
+    {
+        for (int i = 0; i < Characters.Length; i++)
+        {
+            specs[i].SetActive(false);
+        }
+        specs[CharacterNumber - 1].SetActive(true);
+    }
+
+    // load the level acitivity
+    public void BackButton()
+    {
+        SceneManager.LoadScene(1);
+		CustomAnalytics.logDesignEvent("CharacterSelectionBackBtn");
+    }
+
+    // here i buy our game character 
+    public void BuyButton()
+    {
+        if (Preferences.Instance.Coins >= prices[CharacterNumber - 1] && PlayerPrefs.GetInt("Character" + CharacterNumber) == 0)
+        {
+            buyButton.SetActive(false);
+            Preferences.Instance.Coins -= prices[CharacterNumber - 1];
+            PlayerPrefs.SetInt("Character" + CharacterNumber, 1);
+            SetLock();
+
+        }
+        else
+        {
+            EnoughCash.SetActive(true);
+			UnityEngine.Debug.Log("yOU DON HAVE ENOUGH  CASH");
+        }
+    }
+
+    public void SelectVehicle()
+    {
+        if (PlayerPrefs.GetInt("Character" + CharacterNumber) == 1)
+        {
+            loading.SetActive(true);
+            StartCoroutine(LevelStart());
+        }
+        else
+        {
+			UnityEngine.Debug.Log("Please buy the Bus first");
+        }
+
+    UnityEngine.Debug.Log("Character no: " + CharacterNumber);
+        GameManager.Instance.currentCharacter = CharacterNumber;
+        GameManager.Instance.SessionStatus = 1;           // flag for game session start counting
+		CustomAnalytics.logDesignEvent("CharacterSelectiontoGameplay");
+        if (Preferences.Instance.RemoveAds == 0)
+        {
+            AdmobBigBannerAd.Instance.showBigBanner(BigBannerPosition.Right);
+        }
+    }
+    IEnumerator LevelStart()
+    {
+        async = Application.LoadLevelAsync(6);
+        yield return async;
+    }
+
+    // Select character from left
+    public void LeftFun()
+    {
+        activeObjectIdx--;
+        if (activeObjectIdx == -1)
+        {
+            activeObjectIdx = Characters.Length - 1;
+        }
+        CharacterNumber = activeObjectIdx + 1;    //this is for selcting by the index rather it is easier to deal
+        SetLock();
+    }
+    public void RightFun()
+    {
+
+        activeObjectIdx++;
+        if (activeObjectIdx == Characters.Length)
+            activeObjectIdx = 0;
+        CharacterNumber = activeObjectIdx + 1; //this is for selcting by the index rather it is easier to deal
+        SetLock();
+    }
+
+
+
+
+
+    //---------------------------------------------Unlock all Game Characters purchasing inapp -------------------->>>>>>>>>>>>>
+    public void BuyAllCharacter()
+    {
+        Purchaser.Instance.BuyInapp(8);
+        if (PlayerPrefs.GetInt("UnlockAllCharacter", 0) == 1)
+        {
+            UnlockButton.SetActive(false);
+            UnlockAllDialogue.SetActive(false);
+        }
+    }
+    void BuyAllCharacterComplete()
+    {
+        for (int i = 1; i <= Characters.Length; i++)
+        {
+            PlayerPrefs.SetInt("Character" + i, 1);
+        }
+        SetLock();
+        UnlockButton.SetActive(false);
+    }
+}
