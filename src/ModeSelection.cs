@@ -95,5 +95,6 @@ public class ModeSelection : MonoBehaviour {
 
         Preferences.Instance.IsCarModeOn = 1;
         UnlockAllBtn.SetActive(false);
+        CarMode.interactable = true;
     }
 }

@@ -1,0 +1,8 @@
+using Firebase.Analytics;
+
+public static class CustomAnalytics {
+    public static void logDesignEvent(string name)
+    {
+        FirebaseAnalytics.LogEvent(name);
+    }
+}
