@@ -37,6 +37,7 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
         {
             if (async.progress >= 0.9f)
             FillBar.fillAmount = 1;
+            else
             FillBar.fillAmount = async.progress;
         }
         Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, Characters[activeObjectIdx].transform.position + -Camera.main.transform.forward * 15f + cameraOffset, Time.deltaTime * 5f);

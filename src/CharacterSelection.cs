@@ -47,7 +47,8 @@ public class CharacterSelection : MonoBehaviour
         {
             if (async.progress >= 0.9f)
                 FillBar.fillAmount = 1;
-            FillBar.fillAmount = async.progress;
+            else
+                FillBar.fillAmount = async.progress;
         }
         Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, Characters[activeObjectIdx].transform.position + -Camera.main.transform.forward * 15f + cameraOffset, Time.deltaTime * 5f);
         Camera.main.transform.rotation = Characters[activeObjectIdx].transform.rotation;

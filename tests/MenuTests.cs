@@ -87,9 +87,10 @@ public class MenuTests : Fresh
         Assert.True(screen.loading.activeSelf);
         Assert.Equal(2, GameManager.Instance.currentCar);
         Assert.Equal(1, GameManager.Instance.SessionStatus);
-        Frames(3);
+        Frames(2);
+        Assert.Equal(1f, screen.FillBar.fillAmount);    // full once the load is at 0.9
+        Frames(1);
         Assert.Equal(4, Host.loadedScene);
-        Assert.Equal(1f, screen.FillBar.fillAmount);
     }
 
     [Fact]
@@ -161,7 +162,9 @@ public class MenuTests : Fresh
         Assert.True(screen.loading.activeSelf);
         Assert.Equal(1, GameManager.Instance.currentCharacter);
         Assert.Contains("big banner", Log);
-        Frames(3);
+        Frames(2);
+        Assert.Equal(1f, screen.FillBar.fillAmount);
+        Frames(1);
         Assert.Equal(6, Host.loadedScene);
     }
 
