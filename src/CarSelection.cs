@@ -57,7 +57,7 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
     public void RewardedVideoComplete()
     {
         Preferences.Instance.Coins += 500;
-        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+        totalEarning.text = Preferences.Instance.Coins + "$";
     }
     public void ShowrewardedVideo()
     {
@@ -109,14 +109,14 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
         }
         else if (PlayerPrefs.GetInt("vehicles" + CharacterNumber) == 0)
         {
-            price.text = string.Empty + prices[CharacterNumber - 1].ToString() + "$";
+            price.text = prices[CharacterNumber - 1] + "$";
             lockImage.SetActive(true);
             buyButton.SetActive(true);
             PlayBtn.SetActive(false);
             Debug.Log("Locked cars ----------->>>>>>>>>>>>>>>>>>>>> ");
         }
 
-        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+        totalEarning.text = Preferences.Instance.Coins + "$";
 
     }
 

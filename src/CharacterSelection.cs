@@ -68,7 +68,7 @@ public class CharacterSelection : MonoBehaviour
     void rewardCoins()
     {
         Preferences.Instance.Coins += 500;
-        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+        totalEarning.text = Preferences.Instance.Coins + "$";
         ConsoliAds.Instance.LoadRewarded(7);
     }
 
@@ -113,7 +113,7 @@ public class CharacterSelection : MonoBehaviour
         if (PlayerPrefs.GetInt("IsFirsttime", 0) == 1)
         {
             Preferences.Instance.Coins = 1000;
-            totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+            totalEarning.text = Preferences.Instance.Coins + "$";
             PlayerPrefs.SetInt("IsFirsttime", 2);
         }
         if (Preferences.Instance.RemoveAds == 0)
@@ -136,13 +136,13 @@ public class CharacterSelection : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("Character" + CharacterNumber) == 0)
         {
-            price.text = string.Empty + prices[CharacterNumber - 1].ToString() + "$";
+            price.text = prices[CharacterNumber - 1] + "$";
             lockImage.SetActive(true);
             buyButton.SetActive(true);
             PlayBtn.SetActive(false);
         }
 
-        totalEarning.text = string.Empty + Preferences.Instance.Coins.ToString() + "$";
+        totalEarning.text = Preferences.Instance.Coins + "$";
 
     }
 
