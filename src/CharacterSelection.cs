@@ -177,7 +177,7 @@ public class CharacterSelection : MonoBehaviour
         else
         {
             EnoughCash.SetActive(true);
-			UnityEngine.Debug.Log("yOU DON HAVE ENOUGH  CASH");
+			Debug.Log("yOU DON HAVE ENOUGH  CASH");
         }
     }
 
@@ -190,10 +190,10 @@ public class CharacterSelection : MonoBehaviour
         }
         else
         {
-			UnityEngine.Debug.Log("Please buy the Bus first");
+			Debug.Log("Please buy the Bus first");
         }
 
-    UnityEngine.Debug.Log("Character no: " + CharacterNumber);
+        Debug.Log("Character no: " + CharacterNumber);
         GameManager.Instance.currentCharacter = CharacterNumber;
         GameManager.Instance.SessionStatus = 1;           // flag for game session start counting
 		CustomAnalytics.logDesignEvent("CharacterSelectiontoGameplay");
