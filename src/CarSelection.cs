@@ -46,7 +46,7 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
     void OnEnable()
     {
         Purchaser.onPurchasedComplete += BuyAllCarsComplete;
-        setcars();
+        SetUnlockAllDialogue();
     }
     void OnDisable()
     {
@@ -63,7 +63,7 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
     {
         AdsUtility.showRewardedVideo(this);
     }
-    void setcars()
+    void SetUnlockAllDialogue()
     {
         int unlock = 0;
         for (int i = 1; i <= Characters.Length; i++)
@@ -120,8 +120,8 @@ public class CarSelection : MonoBehaviour ,RewardedVideoListenrer
 
     }
 
-    // store and set specs and active gun
-    void SetSpecsAndGUn()
+    // show the specs of the one chosen
+    void SetSpecs()
     {
         for (int i = 0; i < Characters.Length; i++)
         {

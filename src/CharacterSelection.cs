@@ -57,7 +57,7 @@ public class CharacterSelection : MonoBehaviour
     {
         Purchaser.onPurchasedComplete += BuyAllCharacterComplete;
         ConsoliAds.onRewardedVideoAdCompletedEvent += rewardCoins;
-        setcars();
+        SetUnlockAllDialogue();
     }
 
     void OnDisable()
@@ -84,7 +84,7 @@ public class CharacterSelection : MonoBehaviour
         }
     }
 
-    void setcars()
+    void SetUnlockAllDialogue()
     {
         int unlock = 0;
         for (int i = 1; i <= Characters.Length; i++)
@@ -146,8 +146,8 @@ public class CharacterSelection : MonoBehaviour
 
     }
 
-    // store and set specs and active gun
-    void SetSpecsAndGUn()
+    // show the specs of the one chosen
+    void SetSpecs()
     {
         for (int i = 0; i < Characters.Length; i++)
         {
